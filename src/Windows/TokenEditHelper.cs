@@ -1,0 +1,19 @@
+using System.Text.RegularExpressions;
+
+namespace Fennedor.Windows
+{
+    public class TokenEditHelper
+    {
+        /// <summary>
+        /// IsMatch is unanchored, so any string that merely contains an address-like substring
+        /// passes.
+        /// </summary>
+        private static Regex EmailRegex = new Regex(@"\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*", RegexOptions.Compiled);
+
+        public static bool ValidateEmail(string email)
+        {
+            // A null email makes IsMatch throw ArgumentNullException.
+            return EmailRegex.IsMatch(email);
+        }
+    }
+}
