@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraWizard;
-using Fennedor.Common.I18N;
+using Fennedor.Windows.Forms;
 using Fennedor.Client;
 using Solterix.Common;
 using Solterix.Pgp;

@@ -40,7 +40,7 @@ namespace Fennedor.Windows {
         }
 
         public string GetDeviceId() {
-            return Fennedor.Common.DeviceId.GetId(Path.Combine(CommonDataPath, "deviceId.dat"));
+            return Common.DeviceId.GetId(Path.Combine(CommonDataPath, "deviceId.dat"));
         }
 
         public string GetDeviceName() {

@@ -328,6 +328,7 @@ namespace Fennedor.Windows
             // 
             // helpTextLabel
             // 
+            this.helpTextLabel.AllowHtmlString = true;
             this.helpTextLabel.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
             this.helpTextLabel.Dock = System.Windows.Forms.DockStyle.Top;
             this.helpTextLabel.Location = new System.Drawing.Point(15, 15);
@@ -336,6 +337,7 @@ namespace Fennedor.Windows
             this.helpTextLabel.Size = new System.Drawing.Size(538, 33);
             this.helpTextLabel.TabIndex = 4;
             this.helpTextLabel.Text = "I18N_SETTINGS_ACCOUNTS_TAB_HELP";
+            this.helpTextLabel.HyperlinkClick += new DevExpress.Utils.HyperlinkClickEventHandler(this.helpTextLabel_HyperlinkClick);
             // 
             // tabSettingsPage
             // 

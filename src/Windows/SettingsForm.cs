@@ -7,6 +7,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using Fennedor.Windows.Forms;
 
 namespace Fennedor.Windows
 {
@@ -212,18 +213,18 @@ namespace Fennedor.Windows
         {
             if (e.Column == gridColumnConnectionStatus)
             {
-                var account = gridView.GetRow(e.RowHandle) as Fennedor.Common.FennedorAccount;
+                var account = gridView.GetRow(e.RowHandle) as Common.FennedorAccount;
                 var client = FennedorClientManager.Instance.GetClient(account.Username);
                 // Any other status keeps the default display text.
                 switch (client.ConnectionStatus)
                 {
-                    case Fennedor.Client.FennedorConnectionStatus.NotAuthenticated:
+                    case Client.FennedorConnectionStatus.NotAuthenticated:
                         e.DisplayText = I18n.GetText("NotAuthenticated");
                         break;
-                    case Fennedor.Client.FennedorConnectionStatus.Authenticated:
+                    case Client.FennedorConnectionStatus.Authenticated:
                         e.DisplayText = I18n.GetText("Authenticated");
                         break;
-                    case Fennedor.Client.FennedorConnectionStatus.Error:
+                    case Client.FennedorConnectionStatus.Error:
                         e.DisplayText = I18n.GetTextFormat("ConnectionError", client.LastErrorMessage);
                         break;
                     default:
@@ -402,11 +403,11 @@ namespace Fennedor.Windows
                 // every case the system proxy is used here, not the custom host and port.
                 if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(password))
                 {
-                    Http.HttpMessageHandlerFactory.Proxy = WebProxyFactory.GetSystemProxy(username, password);
+                    HttpMessageHandlerFactory.Proxy = WebProxyFactory.GetSystemProxy(username, password);
                 }
                 else
                 {
-                    Http.HttpMessageHandlerFactory.Proxy = WebProxyFactory.GetSystemProxy();
+                    HttpMessageHandlerFactory.Proxy = WebProxyFactory.GetSystemProxy();
                 }
 
                 var client = new Client.FennedorClient(Settings.Instance.ServiceUrl);

@@ -1,0 +1,13 @@
+namespace Solterix.MailClient
+{
+    public enum NodeType
+    {
+        Account,
+        Inbox,
+        Sent,
+        Drafts,
+        Trash,
+        Junk,
+        Folder
+    }
+}

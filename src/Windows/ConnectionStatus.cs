@@ -1,0 +1,9 @@
+namespace Fennedor.Windows
+{
+    public enum ConnectionStatus
+    {
+        Connected,
+        NotConnected,
+        ProxyAuthenticationRequired
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fennedor.Windows
+{
+    public enum HttpProxySettingsType
+    {
+        SystemDefault,
+        NoProxy,
+        CustomProxy
+    }
+}
