@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Org.BouncyCastle.Bcpg;
 using Org.BouncyCastle.Bcpg.OpenPgp;
 using Org.BouncyCastle.Crypto.Generators;
@@ -32,16 +31,6 @@ namespace Fennedor.Windows.Tests
             rings.AddSubKey(subkey);
             SecretKeyRing = rings.GenerateSecretKeyRing();
             PublicKeyRing = rings.GeneratePublicKeyRing();
-        }
-
-        public string ArmoredPublicKey()
-        {
-            using (var buffer = new MemoryStream())
-            {
-                using (var armor = new ArmoredOutputStream(buffer))
-                    PublicKeyRing.Encode(armor);
-                return System.Text.Encoding.ASCII.GetString(buffer.ToArray());
-            }
         }
     }
 }

@@ -88,8 +88,8 @@ namespace Fennedor.Windows.Forms
             labelDescription.Size = new Size(444, 60);
 
             btnDownload.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            btnDownload.Location = new Point(214, 7);
-            btnDownload.Size = new Size(155, 23);
+            btnDownload.Location = new Point(164, 7);
+            btnDownload.Size = new Size(205, 23);
             btnDownload.Text = "I18N_DOWNLOAD_AND_INSTALL";
             btnDownload.Click += BtnDownload_Click;
 
@@ -100,10 +100,10 @@ namespace Fennedor.Windows.Forms
             btnCancel.Text = "I18N_CANCEL";
 
             panelButtons.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            panelButtons.Size = new Size(473, 38);
             panelButtons.Controls.Add(btnDownload);
             panelButtons.Controls.Add(btnCancel);
             panelButtons.Dock = DockStyle.Bottom;
-            panelButtons.Size = new Size(473, 38);
 
             CancelButton = btnCancel;
             ClientSize = new Size(473, 140);

@@ -93,10 +93,10 @@ namespace Fennedor.Windows.Forms
             btnCancel.Text = "I18N_CANCEL";
 
             panelButtons.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            panelButtons.Size = new Size(473, 38);
             panelButtons.Controls.Add(btnOK);
             panelButtons.Controls.Add(btnCancel);
             panelButtons.Dock = DockStyle.Bottom;
-            panelButtons.Size = new Size(473, 38);
 
             AcceptButton = btnOK;
             CancelButton = btnCancel;

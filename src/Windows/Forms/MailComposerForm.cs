@@ -359,8 +359,8 @@ namespace Fennedor.Windows.Forms
             edtSubject.Size = new Size(420, 20);
 
             recipientList.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            recipientList.Columns.Add("", 150);
-            recipientList.Columns.Add("", 140);
+            recipientList.Columns.Add("", 180);
+            recipientList.Columns.Add("", 110);
             recipientList.HeaderStyle = ColumnHeaderStyle.None;
             recipientList.Location = new Point(530, 40);
             recipientList.Name = "recipientList";
@@ -403,11 +403,11 @@ namespace Fennedor.Windows.Forms
                         btnSend.Click += BtnSend_Click;
 
             panelButtons.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            panelButtons.Size = new Size(845, 38);
             panelButtons.Controls.Add(btnAddAttachment);
             panelButtons.Controls.Add(btnRemoveAttachment);
             panelButtons.Controls.Add(btnSend);
             panelButtons.Dock = DockStyle.Bottom;
-            panelButtons.Size = new Size(845, 38);
 
             ClientSize = new Size(845, 590);
             Controls.Add(labelFrom);

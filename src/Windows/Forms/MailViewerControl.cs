@@ -83,11 +83,12 @@ namespace Fennedor.Windows.Forms
             fromLabel.Text = message.From.ToString();
             toLabel.Text = message.To.ToString();
             ccLabel.Text = message.Cc.ToString();
-            dateLabel.Text = message.Date.LocalDateTime.ToString("g");
+            dateLabel.Text = message.Date == DateTimeOffset.MinValue ? "" : message.Date.LocalDateTime.ToString("g");
             subjectLabel.Text = message.Subject ?? "";
 
             var text = message.TextBody ?? (message.HtmlBody != null ? HtmlUtils.ConvertToPlainText(message.HtmlBody) : "");
             bodyTextBox.Text = text.Replace("\r\n", "\n").Replace("\n", "\r\n");
+            bodyTextBox.Select(0, 0);
 
             attachmentListView.Items.Clear();
             foreach (var attachment in message.Attachments)
