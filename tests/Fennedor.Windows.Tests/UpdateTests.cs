@@ -12,12 +12,13 @@ namespace Fennedor.Windows.Tests
         [Fact]
         public void UpdateIsOfferedWhenTheChosenChannelHasANewerVersion()
         {
+            var client = Backend.NewClient();
+            client.UpdateCheck("Stable", App.ClientType, "1.0.0.0");
             var file = Path.Combine(Backend.StateFolder, "updates.json");
             var saved = File.ReadAllText(file);
             try
             {
                 File.WriteAllText(file, "{\"Stable\":{\"Version\":\"1.2.0\",\"File\":\"\"},\"Beta\":{\"Version\":\"1.3.0\",\"File\":\"\"}}");
-                var client = Backend.NewClient();
 
                 var stable = client.UpdateCheck("Stable", App.ClientType, "1.0.0.0");
                 Assert.True(stable.UpdateAvailable);
