@@ -7,5 +7,5 @@ cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
 dotnet build tests/Fennedor.Windows.Tests/Fennedor.Windows.Tests.csproj -nologo -v q
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
-xvfb-run -a -s "-screen 0 1400x900x24" mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+timeout 1200 xvfb-run -a -s "-screen 0 1400x900x24" mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
   tests/Fennedor.Windows.Tests/bin/Debug/net48/Fennedor.Windows.Tests.dll -noappdomain -parallel none "$@"

@@ -24,6 +24,9 @@ namespace Fennedor.Windows.Tests
             {
                 host = new Control();
                 host.CreateControl();
+                // Wakes the message loop now and then, so work posted to this thread runs even
+                // when Mono's X11 loop misses the wake-up of a post.
+                new System.Windows.Forms.Timer { Interval = 50, Enabled = true };
                 ready.Set();
                 Application.Run();
             }) { IsBackground = true };
