@@ -58,14 +58,13 @@ namespace Fennedor.Windows.Tests
             var key = PgpUtils.LoadPublicKeyFromString(await client.LookupPublicKeyByUserIdAsync(_address));
             Backend.Send(Encrypted(_address, "Secret plans", key));
             await Backend.WaitForMessages(inbox, 2);
-            await Ui.Run(() => list.ReloadMailItems());
+            Ui.Wait(() => list.ReloadMailItems());
             Assert.Equal(2, Rows(list));
 
             var newest = Ui.Run(() =>
             {
                 var grid = Ui.All(list).OfType<DataGridView>().Single();
                 grid.CurrentCell = grid.Rows[0].Cells[1];
-                Application.DoEvents();
                 return list.GetFocusedMailItem();
             });
             var decrypted = await newest.GetMimeMessage();
@@ -81,13 +80,13 @@ namespace Fennedor.Windows.Tests
             await Backend.WaitForMessages(inbox, 1);
             var list = Ui.Run(() => new MessageListControl { MailFolder = inbox });
 
-            await Ui.Run(() => list.DeleteSelectedMailItems());
+            Ui.Wait(() => list.DeleteSelectedMailItems());
             Assert.Equal(0, Rows(list));
 
             var trash = await Backend.Folder(_address, Password, NodeType.Trash);
             await Backend.WaitForMessages(trash, 1);
             Ui.Run(() => list.MailFolder = trash);
-            await Ui.Run(() => list.DeleteSelectedMailItems());
+            Ui.Wait(() => list.DeleteSelectedMailItems());
             await trash.LoadMailsAsync();
             Assert.Empty(trash.MailItems);
         }

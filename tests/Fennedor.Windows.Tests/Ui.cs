@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace Fennedor.Windows.Tests
@@ -24,9 +25,6 @@ namespace Fennedor.Windows.Tests
             {
                 host = new Control();
                 host.CreateControl();
-                // Wakes the message loop now and then, so work posted to this thread runs even
-                // when Mono's X11 loop misses the wake-up of a post.
-                new System.Windows.Forms.Timer { Interval = 50, Enabled = true };
                 ready.Set();
                 Application.Run();
             }) { IsBackground = true };
@@ -47,6 +45,15 @@ namespace Fennedor.Windows.Tests
         public static T Run<T>(Func<T> function)
         {
             return (T)Host.Invoke(function);
+        }
+
+        /// <summary>
+        /// Starts the work on the UI thread and blocks the calling test thread until it is done,
+        /// so the test goes on on its own thread.
+        /// </summary>
+        public static void Wait(Func<Task> work)
+        {
+            Run(work).GetAwaiter().GetResult();
         }
 
         public static T Find<T>(Control root, string name) where T : Control
