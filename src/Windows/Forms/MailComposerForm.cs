@@ -50,7 +50,7 @@ namespace Fennedor.Windows.Forms
         {
             if (_account == null)
             {
-                throw new InvalidOperationException(I18n.GetText("I18N_NO_ACCOUNT_CONFIRMATION"));
+                throw new InvalidOperationException("No FENNEDOR account is set up yet.");
             }
 
             InitializeComponent();
