@@ -86,7 +86,29 @@ namespace Fennedor.Windows.Tests
             client.Authenticate(address, password);
             var keys = client.GetKeys();
             FennedorAccountManager.Instance.SaveAccount(address, password, PgpUtils.LoadSecretKeyFromString(keys.PgpSecretKey), true);
+            WaitForMailHost(address, password);
             return address;
+        }
+
+        /// <summary>
+        /// Waits until the mail host can sign the account in: dovecot reads its passwd-file at most
+        /// once a second, so an account written in the second of an earlier lookup is unknown to it
+        /// until the next second, and mail to it would bounce.
+        /// </summary>
+        private static void WaitForMailHost(string address, string password)
+        {
+            for (int i = 0; ; i++)
+            {
+                try
+                {
+                    Mailbox(address, password).GetFoldersAsync().GetAwaiter().GetResult();
+                    return;
+                }
+                catch (InvalidOperationException ex) when (ex.InnerException is MailKit.Security.AuthenticationException && i < 10)
+                {
+                    Thread.Sleep(500);
+                }
+            }
         }
 
         public static ImapMailAccount Mailbox(string address, string password)

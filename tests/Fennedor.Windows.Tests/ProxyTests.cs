@@ -32,7 +32,7 @@ namespace Fennedor.Windows.Tests
         }
 
         [Fact]
-        public async Task CheckConnectionConnectsWithCredentialsAsksForThemWithoutAndFailsWithTheProxyDown()
+        public async Task CheckConnectionConnectsWithCredentialsDoesNotWithoutAndFailsWithTheProxyDown()
         {
             Assert.Equal(ConnectionStatus.Connected, await ProxyManager.CheckConnection(Proxy(8888, "proxyuser", "proxypass")));
             Assert.Equal("", ProxyManager.LastErrorMessage);
