@@ -10,10 +10,14 @@ namespace Fennedor.Windows.Tests
         public void LocalizeTranslatesOnlyResourceIdsThroughTheWholeControlTree()
         {
             I18n.SetLanguage("en");
-            var panel = new Panel { Text = "Development Settings" };
-            panel.Controls.Add(new Label { Text = "I18N_CANCEL" });
+            var panel = Ui.Run(() =>
+            {
+                var root = new Panel { Text = "Development Settings" };
+                root.Controls.Add(new Label { Text = "I18N_CANCEL" });
+                return root;
+            });
 
-            I18n.Localize(panel);
+            Ui.Run(() => I18n.Localize(panel));
 
             Assert.Equal("Development Settings", panel.Text);
             Assert.Equal("Cancel", panel.Controls[0].Text);

@@ -11,7 +11,8 @@ namespace Fennedor.Windows.Tests
 {
     /// <summary>
     /// Runs test code on one UI thread with a message loop, as the program runs its forms, and
-    /// answers the modal dialogs that the code opens.
+    /// answers the modal dialogs that the code opens. Tests make every control here: Mono posts
+    /// each await's continuation to the thread that made the process's first control.
     /// </summary>
     public static class Ui
     {
