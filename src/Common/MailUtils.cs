@@ -19,8 +19,7 @@ namespace Fennedor.Common {
             List<string> result = new List<string>();
             if (message.To != null &&
                 message.To.Count > 0) {
-                var addressList = message.To
-                    .Cast<MailboxAddress>()
+                var addressList = message.To.Mailboxes
                     .Select(x => x.Address);
 
                 result.AddRange(addressList);
@@ -28,8 +27,7 @@ namespace Fennedor.Common {
 
             if (message.Cc != null &&
                 message.Cc.Count > 0) {
-                var addressList = message.Cc
-                    .Cast<MailboxAddress>()
+                var addressList = message.Cc.Mailboxes
                     .Select(x => x.Address);
 
                 result.AddRange(addressList);
@@ -84,7 +82,7 @@ namespace Fennedor.Common {
 
             if (mimeEntity is MessagePart) {
                 if (mimeEntity.ContentDisposition != null) {
-                    fileName = mimeEntity.ContentDisposition?.FileName;
+                    fileName = mimeEntity.ContentDisposition?.FileName ?? "attached.eml";
                 }
                 else {
                     fileName = mimeEntity.ContentType.Name ?? "attached.eml";

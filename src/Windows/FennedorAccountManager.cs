@@ -73,7 +73,10 @@ namespace Fennedor.Windows
 
         public List<FennedorAccount> GetAccounts() {
             // Returns a copy, so callers can iterate it while accounts are added or removed.
-            return _accounts.ToList();
+            lock (instanceLock)
+            {
+                return _accounts.ToList();
+            }
         }
 
         public FennedorAccount GetPrimaryAccount() {
@@ -96,11 +99,11 @@ namespace Fennedor.Windows
         }
 
         public FennedorAccount SaveAccount(string username, string password, PgpSecretKeyRing secretKey, bool usePasswordKey) {
-            // Looked up before the lock is taken, because the lookup takes the same lock itself.
-            var account = GetAccountByUsername(username);
-
             lock (instanceLock)
             {
+                // The lock is re-entrant, so the lookup may take it again inside.
+                var account = GetAccountByUsername(username);
+
                 if (account == null)
                 {
                     account = new FennedorAccount()
@@ -133,9 +136,9 @@ namespace Fennedor.Windows
                 }
 
                 SaveAccounts();
-            }
 
-            return account;
+                return account;
+            }
         }
 
         public void RemoveAccount(string username)

@@ -58,8 +58,9 @@ namespace Fennedor.Windows
         }
         public async Task<PgpPublicKey> GetPublicKey(string keyId) {
             var publicKeyRing = await LookupByKeyIdAsync(keyId);
-            // Returns the ring's primary public key, or null when the lookup found nothing.
-            return publicKeyRing?.GetPublicKey();
+            // Returns the ring's key with that id (a subkey's id gives the subkey), or null when the
+            // lookup found nothing.
+            return publicKeyRing?.GetPublicKey((long)Convert.ToUInt64(keyId, 16));
         }
 
         public async Task<PgpPublicKeyRing> LookupByUserIdAsync(string address)

@@ -334,7 +334,14 @@ namespace Fennedor.Windows
             // has focus.
             if (e.KeyCode == Keys.F5)
             {
-                await messageListControl.ReloadMailItems();
+                try
+                {
+                    await messageListControl.ReloadMailItems();
+                }
+                catch (Exception ex)
+                {
+                    AlvarioMessageBox.ShowError(ex.Message, null);
+                }
             }
         }
 

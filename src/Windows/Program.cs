@@ -71,8 +71,8 @@ namespace Fennedor.Windows
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new MainForm());
 
-            // Runs after the main form closes.
-            if (!SingleInstanceApp.IsApplicationFirstInstance())
+            // Runs after the main form closes; only the first instance gets here.
+            if (SingleInstanceApp.IsApplicationFirstInstance())
             {
                 SingleInstanceApp.CloseInstance();
             }

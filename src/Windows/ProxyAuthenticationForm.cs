@@ -53,8 +53,8 @@ namespace Fennedor.Windows
         private void ProxyAuthenticationForm_Load(object sender, EventArgs e)
         {
             // Shows the proxy that would actually carry traffic to the service URL, which may
-            // differ from the configured proxy settings.
-            var uri = HttpMessageHandlerFactory.Proxy.GetProxy(new Uri(Singleton<Settings>.Instance.ServiceUrl));
+            // differ from the configured proxy settings; none when a blank custom host left no proxy.
+            var uri = HttpMessageHandlerFactory.Proxy?.GetProxy(new Uri(Singleton<Settings>.Instance.ServiceUrl));
 
             labelHelp.Text = string.Format(I18n.GetText("I18N_PROXY_AUTH_HELP"), uri);
             if (!string.IsNullOrEmpty(_proxySettings.Username))

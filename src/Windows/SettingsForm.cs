@@ -351,10 +351,10 @@ namespace Fennedor.Windows
                 if (string.IsNullOrWhiteSpace(Settings.Instance.Language) == false)
                 {
                     var culture = new CultureInfo(Settings.Instance.Language);
-                    // IndexOf returns -1 when the stored culture is valid but not in the list,
-                    // which leaves the combo with no selection. An invalid culture name throws
-                    // here, and the empty catch below keeps the system default selected.
-                    languageComboBox.SelectedIndex = languageComboBox.Properties.Items.IndexOf(culture.NativeName);
+                    // A valid culture that is not in the list keeps the system default selected,
+                    // as I18n.SetLanguage falls back to it. An invalid culture name throws here,
+                    // and the empty catch below keeps the system default selected.
+                    languageComboBox.SelectedIndex = Math.Max(0, languageComboBox.Properties.Items.IndexOf(culture.NativeName));
                 }
 
             }
@@ -393,6 +393,7 @@ namespace Fennedor.Windows
             // The overlay has to be closed on every path. The try block closes it before any
             // prompt, and the catch block closes it on failure.
             var overlayFormHandle = DevExpress.XtraSplashScreen.SplashScreenManager.ShowOverlayForm(this);
+            var appliedProxy = HttpMessageHandlerFactory.Proxy;
 
             try
             {
@@ -400,7 +401,8 @@ namespace Fennedor.Windows
                 var password = edtProxyPassword.Text.Trim();
 
                 // Credentials are passed only when both username and password are filled in. In
-                // every case the system proxy is used here, not the custom host and port.
+                // every case the system proxy is used here, not the custom host and port; the
+                // applied proxy is put back once the check is done.
                 if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(password))
                 {
                     HttpMessageHandlerFactory.Proxy = WebProxyFactory.GetSystemProxy(username, password);
@@ -446,6 +448,10 @@ namespace Fennedor.Windows
                     ex = ex.InnerException;
 
                 AlvarioMessageBox.ShowError(ex.Message, this);
+            }
+            finally
+            {
+                HttpMessageHandlerFactory.Proxy = appliedProxy;
             }
         }
 

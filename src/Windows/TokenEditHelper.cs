@@ -5,10 +5,9 @@ namespace Fennedor.Windows
     public class TokenEditHelper
     {
         /// <summary>
-        /// IsMatch is unanchored, so any string that merely contains an address-like substring
-        /// passes.
+        /// Anchored, so the whole string has to be the address.
         /// </summary>
-        private static Regex EmailRegex = new Regex(@"\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*", RegexOptions.Compiled);
+        private static Regex EmailRegex = new Regex(@"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$", RegexOptions.Compiled);
 
         public static bool ValidateEmail(string email)
         {

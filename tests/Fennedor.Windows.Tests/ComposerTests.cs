@@ -93,12 +93,16 @@ namespace Fennedor.Windows.Tests
             var sent = await Backend.Folder(_a, Password, NodeType.Sent);
             await Backend.WaitForMessages(sent, 1);
             Assert.Equal(_subject, sent.MailItems.Single().Subject);
+
+            var subkey = (await FennedorKeyProvider.Instance.LookupByUserIdAsync(_b)).GetPublicKeys().Single(k => !k.IsMasterKey);
+            Assert.Equal(subkey.KeyId, (await FennedorKeyProvider.Instance.GetPublicKey(subkey.KeyId)).KeyId);
         }
 
         [Fact]
         public async Task ReplyQuotesTheMessageAndReplyToAllLeavesOutTheAccount()
         {
             var original = Original();
+            original.To.Add(new GroupAddress("undisclosed-recipients"));
             var toAll = Ui.Run(() =>
             {
                 var form = Opened(() => MailComposerForm.ReplyMessage(original, true));

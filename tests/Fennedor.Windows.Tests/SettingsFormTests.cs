@@ -13,7 +13,7 @@ namespace Fennedor.Windows.Tests
         public void OkSavesUpdateChannelAndLanguageAndAnInvalidPortKeepsTheDialogAndTheFile()
         {
             var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            SettingsSingleton.Load(file);
+            SettingsSingleton.Load(file).Language = "fr";
             Backend.NewAccountsFile();
             I18n.SetLanguage("en");
             try
@@ -23,6 +23,7 @@ namespace Fennedor.Windows.Tests
                 {
                     Ui.Find<ComboBoxEdit>(form, "updateChannelComboBox").SelectedIndex = 1;
                     var language = Ui.Find<ComboBoxEdit>(form, "languageComboBox");
+                    Assert.Equal(0, language.SelectedIndex);
                     language.SelectedIndex = language.Properties.Items.IndexOf("Deutsch");
                     Ui.Click(form, "OK");
                 }, dialog => DialogResult.OK);

@@ -1,7 +1,9 @@
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Threading;
 using System.Windows.Forms;
+using DevExpress.XtraBars.Navigation;
 using Fennedor.Windows.Forms;
 using Xunit;
 
@@ -32,6 +34,36 @@ namespace Fennedor.Windows.Tests
             finally
             {
                 File.WriteAllText(file, saved);
+            }
+        }
+
+        [Fact]
+        public void CheckFromTheSettingsDialogKeepsTheAppliedProxy()
+        {
+            SettingsSingleton.Load(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            var applied = new WebProxy();
+            HttpMessageHandlerFactory.Proxy = applied;
+            try
+            {
+                var form = Ui.Run(() => new SettingsForm());
+                var answered = false;
+                Ui.ShowDialog(form, () =>
+                {
+                    Ui.Find<TabPane>(form, "tabPane").SelectedPage = Ui.Find<TabNavigationPage>(form, "tabUpdatePage");
+                    Ui.Click(form, "Check for updates now");
+                    while (!answered)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(10);
+                    }
+                    Ui.Click(form, "Cancel");
+                }, dialog => { answered = true; return DialogResult.No; });
+
+                Assert.Same(applied, HttpMessageHandlerFactory.Proxy);
+            }
+            finally
+            {
+                HttpMessageHandlerFactory.Proxy = null;
             }
         }
 
