@@ -56,7 +56,7 @@ namespace Fennedor.Windows
         {
             var client = new FennedorClient(ApiUrl, username)
             {
-                ClientType = "FENNEDOR_WINDOWS_APP",
+                ClientType = App.ClientType,
                 ClientVersion = App.Instance.Version,
                 DeviceId = App.Instance.GetDeviceId(),
                 DeviceName = App.Instance.GetDeviceName()

@@ -174,7 +174,7 @@ namespace Fennedor.Windows
                 var client = new FennedorClient(Singleton<Settings>.Instance.ServiceUrl, null, null);
                 var updateChannel = Singleton<Settings>.Instance.UpdateChannel.ToString();
 
-                return client.UpdateCheck(updateChannel, "FENNEDOR_WINDOWS_APP", App.Instance.Version);
+                return client.UpdateCheck(updateChannel, App.ClientType, App.Instance.Version);
 
             }).ContinueWith(t =>
             {

@@ -418,7 +418,7 @@ namespace Fennedor.Windows
                 // the saved setting uses the item index. Renaming an item changes what the server
                 // receives.
                 var channel = (string)updateChannelComboBox.EditValue;
-                var response = await client.UpdateCheckAsync(channel, "FENNEDOR_WINDOWS_APP", App.Instance.Version);
+                var response = await client.UpdateCheckAsync(channel, App.ClientType, App.Instance.Version);
                 DevExpress.XtraSplashScreen.SplashScreenManager.CloseOverlayForm(overlayFormHandle);
 
                 if (response.UpdateAvailable)
