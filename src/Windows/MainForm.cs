@@ -143,7 +143,7 @@ namespace Fennedor.Windows
             // caller. Decode and parse failures are shown to the user instead.
             try
             {
-                await ShowReddcyptMessage(file);
+                await ShowEncryptedMessage(file);
             }
             catch (Exception ex)
             {
@@ -207,7 +207,7 @@ namespace Fennedor.Windows
             });
         }
 
-        private async Task ShowReddcyptMessage(string filename)
+        private async Task ShowEncryptedMessage(string filename)
         {
             var decodedStream = new MemoryStream();
 
