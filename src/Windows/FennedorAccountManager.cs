@@ -126,13 +126,9 @@ namespace Fennedor.Windows
                 // Key ids are rebuilt from the new key ring, so ids of a replaced key no longer
                 // lead to this account.
                 account.KeyIds.Clear();
-                foreach (var k in secretKey.GetSecretKeys())
+                foreach (var pgpSecretKey in secretKey.GetSecretKeys())
                 {
-                    var pgpSecretKey = k as PgpSecretKey;
-                    if (pgpSecretKey != null)
-                    {
-                        account.KeyIds.Add(PgpUtils.KeyIdToString(pgpSecretKey.KeyId));
-                    }
+                    account.KeyIds.Add(PgpUtils.KeyIdToString(pgpSecretKey.KeyId));
                 }
 
                 SaveAccounts();

@@ -63,13 +63,11 @@ namespace Fennedor.Windows
             };
 
             client.AuthenticationRequired += (sender, ea) => {
-                var senderClient = sender as FennedorClient;
-                OnAuthenticationRequired(senderClient, ea);
+                OnAuthenticationRequired(sender as FennedorClient, ea);
             };
 
             client.TwoFactorAuthenticationNeeded += (sender, ea) => {
-                var senderClient = sender as FennedorClient;
-                OnTwoFactorAuthenticationNeeded(senderClient, ea);
+                OnTwoFactorAuthenticationNeeded(sender as FennedorClient, ea);
             };
 
             // After a successful login, the password and the secret key from the server are
